@@ -86,7 +86,7 @@ public class MissionCompleteScreen : UIScreen {
 				_star1.gameObject.SetActive(true);
 				_star1.audio.PlayDelayed(0.2f);
 				_star2.gameObject.SetActive(true);
-				_star1.audio.PlayDelayed(0.3f);
+				_star2.audio.PlayDelayed(0.3f);
 				_star3.gameObject.SetActive(false);
 				break;
 				
@@ -94,9 +94,9 @@ public class MissionCompleteScreen : UIScreen {
 				_star1.gameObject.SetActive(true);
 				_star1.audio.PlayDelayed(0.2f);
 				_star2.gameObject.SetActive(true);
-				_star1.audio.PlayDelayed(0.3f);
+				_star2.audio.PlayDelayed(0.3f);
 				_star3.gameObject.SetActive(true);
-				_star1.audio.PlayDelayed(0.4f);
+				_star3.audio.PlayDelayed(0.4f);
 				break;
 		}
 		_reward.SetNonAnimatedValue(0);

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class HangarCamera : MonoBehaviour
+{
+	public float DistanceMin;
+	public float DistanceMax;
+}

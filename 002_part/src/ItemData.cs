@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ItemData : ScriptableObject
+{
+	public string UniqueId;
+	public StoreItem StoreItem;
+}

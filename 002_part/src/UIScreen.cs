@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class UIScreen : MonoBehaviour
+{
+	public void Show()
+	{
+		gameObject.SetActive(true);
+	}
+
+	public virtual void Hide()
+	{
+		gameObject.SetActive(false);
+	}
+
+	public bool IsActive()
+	{
+		return gameObject.activeSelf;
+	}
+}
