@@ -47,8 +47,9 @@ public static class NGUITools
 {
 	public static T FindInParents<T>(Transform t) where T : Component
 	{
-		for (; t != null; t = t.parent) if (t.GetComponent<T>() != null) return t.GetComponent<T>();
-		return null;
+		T found = null;
+		for (; t != null && found == null; t = t.parent) found = t.GetComponent<T>();
+		return found;
 	}
 }
 
