@@ -157,11 +157,16 @@ public class HangarTests : Play
 	[Fact]
 	public void ThreeWatchedVideosGiveTheBonusPlane()
 	{
-		var log = Run("hangar 0 0", "tap 100 100", "wait 0.1", "tap 100 100", "wait 0.1", "tap 100 100", "wait 0.1");
+		var log = Run("hangar 0 0", "tap 100 100", "wait 0.1", "tap 100 100", "wait 0.1");
 		Assert.Contains("video 26 watched", log);
 		Assert.Contains("toast: watch another 2ads to get reward", log);
 		Assert.Contains("video icon planeButton_2", log);
-		Assert.Contains("toast: Congratulations to get the plane", log);
+		// After two videos, leaving the coins offer or the store brings the icon back for the third.
+		Assert.Contains("video icon planeButton_2", Run("click listItem(Clone) 3", "click buyButton", "click cancelButton"));
+		Assert.Contains("video icon planeButton_2", Run("click buyButton", "click backButton"));
+		Run("click cancelButton");
+		Assert.Contains("video icon planeButton_2", Run("click coinsButton", "click backButton"));
+		Assert.Contains("toast: Congratulations to get the plane", Run("tap 100 100", "wait 0.1"));
 		Assert.Equal(1, Owned("a4b9144d"));
 		Assert.DoesNotContain("planeButton", Run("hangar 0 0"));
 	}

@@ -195,7 +195,7 @@ public class AirplaneSelectUIController : UIScreen
 			//视频联盟
 			int vedioCallNum = AdVedioCallBack.WatchAdNum;
 			AirplaneData zbPlane  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
-			if (vedioCallNum < 2 && App.User.Inventory [zbPlane].Amount <= 0) {
+			if (vedioCallNum <= 2 && App.User.Inventory [zbPlane].Amount <= 0) {
 				string buttonName = "planeButton_"+vedioCallNum;
 				Adunion4Unity.Instance.ShowVideoIcon (buttonName, "26", -1, 18, 260, 155, false);
 			}
@@ -206,7 +206,7 @@ public class AirplaneSelectUIController : UIScreen
 			//视频联盟
 			int vedioCallNum = AdVedioCallBack.WatchAdNum;
 			AirplaneData zbPlane  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
-			if (vedioCallNum < 2 && App.User.Inventory [zbPlane].Amount <= 0) {
+			if (vedioCallNum <= 2 && App.User.Inventory [zbPlane].Amount <= 0) {
 				string buttonName = "planeButton_"+vedioCallNum;
 				Adunion4Unity.Instance.ShowVideoIcon (buttonName, "26", -1, 18, 260, 155, false);
 			}
@@ -486,7 +486,7 @@ public class AirplaneSelectUIController : UIScreen
 	//视频联盟
 		int vedioCallNum = AdVedioCallBack.WatchAdNum;
 		AirplaneData zbPlane  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
-		if (vedioCallNum <2 && App.User.Inventory [zbPlane].Amount <= 0) {
+		if (vedioCallNum <=2 && App.User.Inventory [zbPlane].Amount <= 0) {
 			string buttonName = "planeButton_"+vedioCallNum;
 			Adunion4Unity.Instance.ShowVideoIcon (buttonName, "26", -1, 18, 260, 155, false);
 		}
