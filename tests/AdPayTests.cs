@@ -5,7 +5,7 @@ using pay.unity;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The ad and pay layer (001_part), through Adunion4Unity and its callback objects.</summary>
+/// <summary>The ad and pay layer, through Adunion4Unity and its callback objects.</summary>
 public class AdPayTests : Play
 {
 	private readonly Adunion4Unity ads = Adunion4Unity.Instance;
