@@ -66,11 +66,11 @@ public class AirplaneSelectUIController : UIScreen
 
 	private void MoreCoinsPressed()
 	{
-		var _storeScreen = _screenController.GetScreen<StoreBoxScreen>();
-		if(!_storeScreen.IsActive())
+		var storeScreen = _screenController.GetScreen<StoreBoxScreen>();
+		if(!storeScreen.IsActive())
 		{
 			_screenController.ShowScreen<StoreBoxScreen>();
-			_storeScreen.ShowCoins();
+			storeScreen.ShowCoins();
 		}
 	}
 
@@ -174,10 +174,10 @@ public class AirplaneSelectUIController : UIScreen
 		
 		//视频联盟
 		int vedioCallNum = AdVedioCallBack.WatchAdNum;
-		AirplaneData zbPlane  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
+		AirplaneData bonusPlane  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
 		// Bonus-plane icon. The suffix of the button name follows how many videos were already
 		// watched, and the icon is only offered while the bonus plane is not owned.
-		if (vedioCallNum <= 2 && App.User.Inventory [zbPlane].Amount <= 0) {
+		if (vedioCallNum <= 2 && App.User.Inventory [bonusPlane].Amount <= 0) {
 			string buttonName = "planeButton_"+vedioCallNum;
 			Adunion4Unity.Instance.ShowVideoIcon (buttonName, "26", -1, 18, 260, 155, false);
 		}
@@ -194,8 +194,8 @@ public class AirplaneSelectUIController : UIScreen
 
 			//视频联盟
 			int vedioCallNum = AdVedioCallBack.WatchAdNum;
-			AirplaneData zbPlane  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
-			if (vedioCallNum <= 2 && App.User.Inventory [zbPlane].Amount <= 0) {
+			AirplaneData bonusPlane  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
+			if (vedioCallNum <= 2 && App.User.Inventory [bonusPlane].Amount <= 0) {
 				string buttonName = "planeButton_"+vedioCallNum;
 				Adunion4Unity.Instance.ShowVideoIcon (buttonName, "26", -1, 18, 260, 155, false);
 			}
@@ -205,8 +205,8 @@ public class AirplaneSelectUIController : UIScreen
 
 			//视频联盟
 			int vedioCallNum = AdVedioCallBack.WatchAdNum;
-			AirplaneData zbPlane  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
-			if (vedioCallNum <= 2 && App.User.Inventory [zbPlane].Amount <= 0) {
+			AirplaneData bonusPlane  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
+			if (vedioCallNum <= 2 && App.User.Inventory [bonusPlane].Amount <= 0) {
 				string buttonName = "planeButton_"+vedioCallNum;
 				Adunion4Unity.Instance.ShowVideoIcon (buttonName, "26", -1, 18, 260, 155, false);
 			}
@@ -449,7 +449,7 @@ public class AirplaneSelectUIController : UIScreen
 						 popup.Show();
 						 // DeclinedCoinsOffer removes itself, so each insufficient-coins result
 						 // adds exactly one handler.
-						 popup.EventCancelled += DeclinedCoinsOffer;;
+						 popup.EventCancelled += DeclinedCoinsOffer;
 						 RefreshItems();
 						break;
 				case Store.BuyResult.CoinOfferNotAvailable:
@@ -485,8 +485,8 @@ public class AirplaneSelectUIController : UIScreen
 	{
 	//视频联盟
 		int vedioCallNum = AdVedioCallBack.WatchAdNum;
-		AirplaneData zbPlane  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
-		if (vedioCallNum <=2 && App.User.Inventory [zbPlane].Amount <= 0) {
+		AirplaneData bonusPlane  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
+		if (vedioCallNum <=2 && App.User.Inventory [bonusPlane].Amount <= 0) {
 			string buttonName = "planeButton_"+vedioCallNum;
 			Adunion4Unity.Instance.ShowVideoIcon (buttonName, "26", -1, 18, 260, 155, false);
 		}
@@ -724,8 +724,8 @@ public class AirplaneSelectUIController : UIScreen
 
 		// Runs every frame. Once the bonus plane is owned, the video icon is hidden no matter
 		// which popup showed it.
-		AirplaneData zbPlane  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
-		if (App.User.Inventory [zbPlane].Amount > 0) 
+		AirplaneData bonusPlane  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
+		if (App.User.Inventory [bonusPlane].Amount > 0) 
 		{
 			Adunion4Unity.Instance.HiddenVideoIcon ();
 		}
@@ -739,9 +739,9 @@ public class AirplaneSelectUIController : UIScreen
 				int vedioTempCallNum = AdVedioCallBack.WatchAdNum;
 				if (vedioTempCallNum == 3) {
 					AdVedioCallBack.WatchAdNum = 3;
-					AirplaneData zbPlane1  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
+					AirplaneData bonusPlane1  = new List<AirplaneData>(App.User.Inventory.GetItemsData<AirplaneData>()).Find (x => x.UniqueId == "a4b9144d");
 					
-					App.User.Inventory.Add (zbPlane1, 1);
+					App.User.Inventory.Add (bonusPlane1, 1);
 					Adunion4Unity.Instance.Toast ("Congratulations to get the plane , Code:leerjet55");
 					Adunion4Unity.Instance.HiddenVideoIcon ();
 				} else if (vedioTempCallNum < 3) {
